@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class PlayerTail : MonoBehaviour {
+    float scale;
+	// Use this for initialization
+	void Start () {
+		Color col = GameObject.Find ("player_block").GetComponent<ColorChangeByPoint>().color;
+		col.a = 0.3f;
+		transform.GetChild (0).GetComponent<SpriteRenderer> ().color = col;
+
+        // Used when no Player is found. Otherwise the tail starts at 1.1x the player's scale.
+        scale = 0.8f;
+        Player player = GameObject.Find("Player").GetComponent<Player>();
+        if(player)
+        {
+            scale = player.playerScale * 1.1f;
+        }
+
+        transform.localScale = new Vector3(scale, scale, scale);        
+	}
+	
+	// Update is called once per frame
+	void FixedUpdate () {
+        // Shrinks 0.02 per physics step. A scale of 0.99 vanishes after about 50 steps.
+        scale -= 0.02f;
+        if (scale < 0.00f)
+        {
+            Destroy(gameObject);
+        }
+
+        transform.localScale = new Vector3(scale,scale,scale);        
+        transform.Translate (0f,-0.05f,0);
+	}
+}
