@@ -10,16 +10,17 @@ string line;
 while ((line = Console.ReadLine()) != null)
 {
     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+    string command = words.FirstOrDefault();
     float[] numbers = words.Skip(1).Select(w => float.TryParse(w, out float n) ? n : float.NaN).ToArray();
     int count = numbers.Length == 1 && numbers[0] == (int)numbers[0] ? (int)numbers[0] : -1;
-    if (words.Length > 0 && words[0] == "touch" && numbers.Length > 0 && !numbers.Any(float.IsNaN))
+    if (command == "touch" && numbers.Length > 0 && !numbers.Any(float.IsNaN))
         Scene.Touch(numbers);
-    else if (words.Length > 0 && words[0] == "wait" && count >= 0)
+    else if (command == "wait" && count >= 0)
         for (int i = 0; i < count; i++)
             Engine.Frame();
-    else if (words.Length > 0 && words[0] == "hit" && count >= 0)
+    else if (command == "hit" && count >= 0)
         Scene.player.DecreaseLife(count);
-    else if (words.Length > 0 && words[0] == "eat" && count >= 0)
+    else if (command == "eat" && count >= 0)
         Scene.player.IncreaseLife(count);
     else
     {

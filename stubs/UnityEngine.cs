@@ -62,9 +62,14 @@ public static class Engine {
         var behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         foreach (MonoBehaviour b in behaviours)
         {
-            if (!b.gameObject.activeInHierarchy || (method == "Start" && b.started))
+            if (!b.gameObject.activeInHierarchy)
                 continue;
-            b.started = true;
+            if (method == "Start")
+            {
+                if (b.started)
+                    continue;
+                b.started = true;
+            }
             b.Call(method);
         }
     }
