@@ -59,7 +59,7 @@ public static class Engine {
 
     static void Run(string method)
     {
-        var behaviours = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        var behaviours = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         foreach (MonoBehaviour b in behaviours)
         {
             if (!b.gameObject.activeInHierarchy)
