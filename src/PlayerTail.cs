@@ -4,13 +4,17 @@ public class PlayerTail : MonoBehaviour {
     float scale;
 	// Use this for initialization
 	void Start () {
-		Color col = GameObject.Find ("player_block").GetComponent<ColorChangeByPoint>().color;
-		col.a = 0.3f;
-		transform.GetChild (0).GetComponent<SpriteRenderer> ().color = col;
+		GameObject block = GameObject.Find ("player_block");
+		if (block) {
+			Color col = block.GetComponent<ColorChangeByPoint>().color;
+			col.a = 0.3f;
+			transform.GetChild (0).GetComponent<SpriteRenderer> ().color = col;
+		}
 
         // Used when no Player is found. Otherwise the tail starts at 1.1x the player's scale.
         scale = 0.8f;
-        Player player = GameObject.Find("Player").GetComponent<Player>();
+        GameObject playerObject = GameObject.Find("Player");
+        Player player = playerObject ? playerObject.GetComponent<Player>() : null;
         if(player)
         {
             scale = player.playerScale * 1.1f;

@@ -174,6 +174,11 @@ public class GameTests {
         Scene.player.gameObject.SetActive(true);
         Scene.player.GetComponent<PlayerTrail>().StartTrail();
         Frames(9);
-        Assert.Single(Tails());
+        tail = Assert.Single(Tails());
+
+        // A tail that starts once the player is gone takes the 0.8 fallback scale.
+        Scene.player.gameObject.SetActive(false);
+        Frames(1);
+        Assert.Equal(0.8f - 0.02f, tail.transform.localScale.x, 4);
     }
 }
