@@ -254,7 +254,7 @@ public class PatternManager : MonoBehaviour {
 	void AddPattern(Vector3 pos){
 		// Any index of the current pool. The pool must be non-empty, or the indexing throws.
 		int rand = Random.Range (0, patterns.Length);
-		GameObject pattern = Instantiate (patterns [rand], pos, Quaternion.identity)as GameObject;
+		GameObject pattern = Instantiate (patterns [rand], pos, Quaternion.identity);
 		patternList.AddLast(pattern);
 	}
 

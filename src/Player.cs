@@ -142,7 +142,7 @@ public class Player : MonoBehaviour {
 
         if(life==0)
         {
-            GameObject destroy = Instantiate(destroyEffect, transform.position, Quaternion.identity) as GameObject;
+            GameObject destroy = Instantiate(destroyEffect, transform.position, Quaternion.identity);
             Destroy(destroy, 0.5f);
 
             this.gameObject.SetActive(false);
