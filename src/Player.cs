@@ -170,7 +170,6 @@ public class Player : MonoBehaviour {
     IEnumerator effectIncreaseLife()
     {
         float time = 0.1f;
-        float prevScale = transform.localScale.x;
         // Grows 0.1 over 0.1 s, then returns to playerScale.
         iTween.ScaleTo(gameObject, new Vector3(playerScale + 0.1f, playerScale + 0.1f, 0), time);
         yield return new WaitForSeconds(time);
