@@ -207,7 +207,7 @@ public class PatternManager : MonoBehaviour {
             return;
         }
         // The entry is read before the index advances. On wrap, the new sequence starts at 0.
-        int rand = curPatternOrder[curPatternOrderIndex];
+        int patternNumber = curPatternOrder[curPatternOrderIndex];
         curPatternOrderIndex++;
 
         if (curPatternOrderIndex >= curPatternOrder.Length)
@@ -217,7 +217,7 @@ public class PatternManager : MonoBehaviour {
         }
         
         
-		switch((PatternName)rand) {
+		switch((PatternName)patternNumber) {
 		case PatternName.Start:
 			patterns = startPatterns;
 			break;
